@@ -362,18 +362,6 @@ public class CombatConsumeDivisor
 	}
 }
 
-public enum AirSupCondition
-{
-
-	FullyGet,
-
-	Superior,
-
-	Inferior,
-
-	Lost
-}
-
 public enum AirplaneType
 {
 
