@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using System.Xml.Serialization;
 
 namespace EnseiCalc
 {
@@ -11,7 +13,11 @@ namespace EnseiCalc
     /// </summary>
     public class Form1 : Form
     {
+        //設定ファイル（作業ディレクトリ）
+        private const string SettingFile = "setting.config";
+
         #region フィールド
+        private MenuStrip menu;
         private NumericUpDown nud_daihatsu, nud_interval, nud_greatsuccess;
         private NumericUpDown[] nud_weight;
         private GroupBox gb_condition, gb_weight;
@@ -24,6 +30,23 @@ namespace EnseiCalc
         {
             this.Size = new Size(1000, 650);
             this.Text = "遠征計算";
+
+            //前回の設定を読み込む
+            if (File.Exists(SettingFile))
+            {
+                using (var stream = File.OpenRead(SettingFile))
+                {
+                    Option.Import((OptionSerial)new XmlSerializer(typeof(OptionSerial)).Deserialize(stream));
+                }
+                EnseiData.RefreshAllFleet();
+                EnseiData.RefreshAllGreatSuccessFlag();
+            }
+
+            //メニュー
+            this.menu = new MenuStrip();
+            this.menu.Items.Add("設定", null, menu_setting_Click);
+            this.menu.Items.Add("レベリング計算", null, menu_level_Click);
+            this.menu.Items.Add("設定のインポート", null, menu_converter_Click);
 
             //計算条件
             Label lb_daihatsu = new Label() { Text = "大発の数", AutoSize = true, Location = new Point(10, 25) };
@@ -53,7 +76,7 @@ namespace EnseiCalc
             this.gb_condition = new GroupBox()
             {
                 Text = "計算条件",
-                Location = new Point(10, 10),
+                Location = new Point(10, 35),
                 Size = new Size(190, 115),
             };
             this.gb_condition.Controls.AddRange(new Control[] { lb_daihatsu, nud_daihatsu, lb_interval, nud_interval, lb_greatsuccess, nud_greatsuccess });
@@ -64,7 +87,7 @@ namespace EnseiCalc
             this.gb_weight = new GroupBox()
             {
                 Text = "優先度の重み",
-                Location = new Point(210, 10),
+                Location = new Point(210, 35),
                 Size = new Size(500, 115),
             };
             for (int i = 0; i < this.nud_weight.Length; i++)
@@ -91,8 +114,8 @@ namespace EnseiCalc
             //結果表示
             this.list_ensei = new ListView()
             {
-                Location = new Point(10, 135),
-                Size = new Size(965, 465),
+                Location = new Point(10, 160),
+                Size = new Size(965, 440),
                 Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right,
                 FullRowSelect = true,
                 View = View.Details,
@@ -110,7 +133,8 @@ namespace EnseiCalc
                 new ColumnHeader() { Text = "家具コイン", Width = 80 },
             });
 
-            this.Controls.AddRange(new Control[] { gb_condition, gb_weight, list_ensei });
+            this.Controls.AddRange(new Control[] { gb_condition, gb_weight, list_ensei, menu });
+            this.MainMenuStrip = this.menu;
 
             ConditionUpdate();
             this.nud_daihatsu.ValueChanged += nud_daihatsu_ValueChanged;
@@ -122,6 +146,46 @@ namespace EnseiCalc
         #endregion
 
         #region イベント関係
+        private void menu_setting_Click(object sender, EventArgs e)
+        {
+            using (var setting = new Setting())
+            {
+                setting.ShowDialog(this);
+            }
+            ResultUpdate();
+        }
+
+        //モードレス：自分の右隣に置く
+        private void menu_level_Click(object sender, EventArgs e)
+        {
+            var level = new Level();
+            level.Location = new Point(this.Right, this.Top);
+            level.Show();
+        }
+
+        //インポートはOptionを置き換えるので、編成・大成功・入力欄を取り直す
+        private void menu_converter_Click(object sender, EventArgs e)
+        {
+            using (var converter = new Converter())
+            {
+                converter.ShowDialog(this);
+            }
+            EnseiData.RefreshAllFleet();
+            EnseiData.RefreshAllGreatSuccessFlag();
+            ConditionUpdate();
+            ResultUpdate();
+        }
+
+        //終了時に設定を保存する
+        protected override void OnFormClosed(FormClosedEventArgs e)
+        {
+            using (var stream = File.Create(SettingFile))
+            {
+                new XmlSerializer(typeof(OptionSerial)).Serialize(stream, new OptionSerial());
+            }
+            base.OnFormClosed(e);
+        }
+
         private void nud_daihatsu_ValueChanged(object sender, EventArgs e)
         {
             ResultUpdate();
