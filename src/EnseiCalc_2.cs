@@ -251,10 +251,9 @@ public class FleetProfile
 		{
 			for (int j = num3; j <= num4; j++)
 			{
-				// The square root of the slot count is cut down to an integer before multiplying;
-				// for example a slot of 18 gives 4, and with anti-air 10 that adds 40.
-				int x = (int)Math.Sqrt((double)this.Ships[i].Slot[j]);
-				num5 += x * this.Equip[i, j].AntiAir;
+				// Each slot adds anti-air times the square root of the slot count, cut to an integer
+				// per slot; for example a slot of 18 with anti-air 10 adds 42.
+				num5 += (int)(this.Equip[i, j].AntiAir * Math.Sqrt((double)this.Ships[i].Slot[j]));
 			}
 		}
 		return num5;

@@ -47,6 +47,7 @@ namespace EnseiCalc
             this.menu.Items.Add("設定", null, menu_setting_Click);
             this.menu.Items.Add("レベリング計算", null, menu_level_Click);
             this.menu.Items.Add("設定のインポート", null, menu_converter_Click);
+            this.menu.Items.Add("制空計算", null, menu_airsup_Click);
 
             //計算条件
             Label lb_daihatsu = new Label() { Text = "大発の数", AutoSize = true, Location = new Point(10, 25) };
@@ -174,6 +175,14 @@ namespace EnseiCalc
             EnseiData.RefreshAllGreatSuccessFlag();
             ConditionUpdate();
             ResultUpdate();
+        }
+
+        private void menu_airsup_Click(object sender, EventArgs e)
+        {
+            using (var airsup = new AirSupCalc())
+            {
+                airsup.ShowDialog(this);
+            }
         }
 
         //終了時に設定を保存する
