@@ -63,7 +63,7 @@ namespace EnseiCalc
             {
                 Location = new Point(110, 52),
                 Width = 60,
-                Minimum = 1,
+                Minimum = 0,
                 Maximum = 10000,
             };
             Label lb_greatsuccess = new Label() { Text = "大成功（分以上）", AutoSize = true, Location = new Point(10, 85) };
