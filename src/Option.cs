@@ -71,17 +71,17 @@ public class Option
 
     /// <summary>
     /// Replaces every setting from a serial snapshot. Properties are overwritten one after another,
-    /// so if a lookup throws, the earlier ones are already replaced and the later ones keep their
-    /// old values.
+    /// so if a lookup throws, the earlier ones are already replaced and the later ones, including
+    /// the ships or profiles being looked up, keep their old values.
     /// </summary>
     public static void Import(OptionSerial serial)
     {
         // 初期化
-        SelectedShips = new Ship[ShipTypeExt.GetValues().Length];
+        var selectedShips = new Ship[ShipTypeExt.GetValues().Length];
 
         // Each serial array needs at least as many entries as there are ship types now. A shorter
         // array throws IndexOutOfRangeException.
-        for (int i = 0; i < SelectedShips.Length; ++i)
+        for (int i = 0; i < selectedShips.Length; ++i)
         {
             var result = ShipData.Ships
                 .Where(p => p.Type == serial.SelectedShips_Type[i])
@@ -89,8 +89,9 @@ public class Option
             
             // A ship is found by Type and Name together. First throws InvalidOperationException
             // when no ship in ShipData.Ships matches both.
-            SelectedShips[i] = result.First();
+            selectedShips[i] = result.First();
         }
+        SelectedShips = selectedShips;
 
         PrimarilyProb = serial.PrimarilyProb;
         SecondaryProb = serial.SecondaryProb;
@@ -118,9 +119,9 @@ public class Option
 
         // Here the counts are fixed at 10 profiles, 6 ships and 4 slots, whatever the lengths of
         // the serial arrays. Shorter serial arrays throw IndexOutOfRangeException.
-        Profile = new FleetProfile[10];
+        var profile = new FleetProfile[10];
 
-        for (int i = 0; i < Profile.Length; ++i)
+        for (int i = 0; i < profile.Length; ++i)
         {
             var o = new FleetProfile();
 
@@ -161,8 +162,9 @@ public class Option
                 }
             }
 
-            Profile[i] = o;
+            profile[i] = o;
         }
+        Profile = profile;
     }
 }
 

@@ -67,11 +67,19 @@ public class SettingsTests : DefaultOptionTest, IDisposable
     }
 
     [Fact]
-    public void ImportFailsOnAShipThatIsNotInTheTable()
+    public void ImportFailsOnANameThatIsNotInTheTablesAndKeepsTheOldShipsAndProfiles()
     {
+        var ships = Option.SelectedShips;
         var serial = new OptionSerial();
-        serial.SelectedShips_Name[0] = "存在しない型";
+        serial.SelectedShips_Name[1] = "存在しない型";
         Assert.Throws<InvalidOperationException>(() => Option.Import(serial));
+        Assert.Same(ships, Option.SelectedShips);
+
+        var profiles = Option.Profile;
+        serial = new OptionSerial();
+        serial.ProfileAirplane[1][0][0] = "存在しない機";
+        Assert.Throws<InvalidOperationException>(() => Option.Import(serial));
+        Assert.Same(profiles, Option.Profile);
     }
 
     [Fact]
