@@ -111,7 +111,7 @@ public class Setting : Form {
 			Location = new Point(190, 30),
 			Minimum = 0,
 			Maximum = 100,
-			Value = (int)(Option.PrimarilyProb * 100),
+			Value = (int)Math.Round(Option.PrimarilyProb * 100),
 			Margin = new Padding(0)
 		};
 		nud_second = new NumericUpDown() {
@@ -119,7 +119,7 @@ public class Setting : Form {
 			Location = new Point(190, 60),
 			Minimum = 0,
 			Maximum = 100,
-			Value = (int)(Option.SecondaryProb * 100),
+			Value = (int)Math.Round(Option.SecondaryProb * 100),
 			Margin = new Padding(0)
 		};
 		var group2 = new GroupBox() {
@@ -177,8 +177,10 @@ public class Setting : Form {
 		// 使用する船の保存
 		for (int i = 0; i < cb_selectedship.Length; ++i) {
 			var tag = cb_selectedship[i].Tag as Ship[];
-			// If a combo box has no selection, SelectedIndex is -1 and this indexing throws.
-			Option.SelectedShips[i] = tag[cb_selectedship[i].SelectedIndex];
+			// A combo box with no selection (the saved ship is not listed) keeps the saved ship.
+			if (cb_selectedship[i].SelectedIndex != -1) {
+				Option.SelectedShips[i] = tag[cb_selectedship[i].SelectedIndex];
+			}
 		}
 
 		// 確率設定の保存

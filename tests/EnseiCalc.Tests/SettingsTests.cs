@@ -85,6 +85,8 @@ public class SettingsTests : DefaultOptionTest, IDisposable
     [Fact]
     public void SettingOkChangesTheExpeditionFleets()
     {
+        // A saved ship that the list doesn't hold leaves its box empty; OK keeps it.
+        Option.SelectedShips[(int)ShipType.CL] = Ship.Dummy;
         using (var setting = new Setting())
         {
             setting.Show();
@@ -93,6 +95,7 @@ public class SettingsTests : DefaultOptionTest, IDisposable
             setting.Controls.OfType<Button>().First(b => b.Text == "OK").PerformClick();
         }
         Assert.Equal("島風型", Option.SelectedShips[(int)ShipType.DD].Name);
+        Assert.Same(Ship.Dummy, Option.SelectedShips[(int)ShipType.CL]);
         Assert.Equal("島風型", EnseiData.Ensei.Single(p => p.Number == 1).Fleet[0].Name);
     }
 }
