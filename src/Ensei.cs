@@ -405,8 +405,8 @@ public class ResouceStatics
         // This models the item as Min plus a Bernoulli-style share of the range. For example, Min
         // 0, Max 3 and prob 0.5 give Mean 1.5.
         this.Mean = this.Min + (this.Max - this.Min) * prob;
-        // Sd depends only on prob and does not grow with the Max − Min range.
-        this.Sd = Math.Sqrt(prob * (1 - prob));
+        // Sd is the binomial one over the Max − Min trials that Pattern describes.
+        this.Sd = Math.Sqrt((this.Max - this.Min) * prob * (1 - prob));
         // Pattern holds one entry per count from Min to Max, so Max = 3 gives four entries.
         var n = this.Max - this.Min + 1;
         this.Pattern = new double[n];
@@ -427,9 +427,8 @@ public class ResouceStatics
         // Mean describe coins.
         this.Max *= scale;
         this.Mean *= scale;
-        // Sd grows by √scale, which treats the scale as a sum of independent draws rather than a
-        // multiplier.
-        this.Sd *= Math.Sqrt(scale);
+        // Sd grows by the same multiplier as Mean.
+        this.Sd *= scale;
     }
 }
 
