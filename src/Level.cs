@@ -478,6 +478,8 @@ public class Level : Form
                 "C:" + Map.AdmiralExp(Option.LevelCheckBoxSetting[2], BattleRank.C) + "/" +
                 "D:" + Map.AdmiralExp(Option.LevelCheckBoxSetting[2], BattleRank.D);
         }
+        // Rows were placed before these counts were written, so they are sorted again.
+        this.list_result.Sort();
     }
     #endregion
 }
