@@ -247,7 +247,8 @@ public class EnemyFleetEdit : Form
         }
 
         // All labels and boxes are replaced on every rebuild, so counts typed earlier survive only
-        // through enemy.
+        // through enemy. The old ones are disposed.
+        foreach (var c in gb_list.Controls.Cast<Control>().ToArray()) c.Dispose();
         gb_list.Controls.Clear();
         gb_list.Controls.AddRange(lb_name);
         gb_list.Controls.AddRange(nud_num);
