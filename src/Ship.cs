@@ -147,7 +147,7 @@ public class Ship {
 		// 回復HP
 		int getHP = (int)(damage.Ratio() * HP);
 		// 消費燃料
-		double getFuel = getHP * Fuel / 5 * 0.16;
+		double getFuel = getHP * Fuel / 5.0 * 0.16;
 		return (int)getFuel;
 	}
 
@@ -160,7 +160,7 @@ public class Ship {
 		// 回復HP
 		int getHP = (int)(damage.Ratio() * HP);
 		// 消費鐵
-		double getFuel = getHP * Fuel / 5 * 0.3;
+		double getFuel = getHP * Fuel / 5.0 * 0.3;
 		return (int)getFuel;
 	}
 }
