@@ -25,32 +25,29 @@ public static class ShipData
 		list.Add(Ship.Dummy);
 		// The table is read once, when ShipData is first touched, so a missing or unreadable file
 		// fails inside the type initializer and the class cannot be used afterwards.
-		using (TextFieldParser textFieldParser = new TextFieldParser("data\\\\艦船データ.csv", Encoding.GetEncoding("Shift_JIS")))
+		using (TextFieldParser parser = new TextFieldParser("data\\\\艦船データ.csv", Encoding.GetEncoding("Shift_JIS")))
 		{
-			textFieldParser.TextFieldType = FieldType.Delimited;
-			textFieldParser.SetDelimiters(new string[]
+			parser.TextFieldType = FieldType.Delimited;
+			parser.SetDelimiters(",");
+			int lineNo = -1;
+			while (!parser.EndOfData)
 			{
-				","
-			});
-			int num = -1;
-			while (!textFieldParser.EndOfData)
-			{
-				num++;
-				string[] array = textFieldParser.ReadFields();
+				lineNo++;
+				string[] fields = parser.ReadFields();
 				ShipType type;
 				int fuel;
 				int bullet;
-				int hP;
-				int num2;
-				int power;
-				int antiAir;
-				int antiSubmarine;
-				int num3;
+				int hp;
+				int slot1;
+				int slot2;
+				int slot3;
+				int slot4;
+				int pow;
 				// Row 0 (the header) is skipped, and any row with fewer than 10 fields or a field
 				// that fails to parse is dropped silently, so a bad line never throws.
-				if (num != 0 && array.Length >= 10 && Enum.TryParse<ShipType>(array[0], out type) && int.TryParse(array[2], out fuel) && int.TryParse(array[3], out bullet) && int.TryParse(array[4], out hP) && int.TryParse(array[5], out num2) && int.TryParse(array[6], out power) && int.TryParse(array[7], out antiAir) && int.TryParse(array[8], out antiSubmarine) && int.TryParse(array[9], out num3))
+				if (lineNo != 0 && fields.Length >= 10 && Enum.TryParse<ShipType>(fields[0], out type) && int.TryParse(fields[2], out fuel) && int.TryParse(fields[3], out bullet) && int.TryParse(fields[4], out hp) && int.TryParse(fields[5], out slot1) && int.TryParse(fields[6], out slot2) && int.TryParse(fields[7], out slot3) && int.TryParse(fields[8], out slot4) && int.TryParse(fields[9], out pow))
 				{
-					list.Add(new Ship(type, array[1], fuel, bullet, hP, num2, power, antiAir, antiSubmarine, num3));
+					list.Add(new Ship(type, fields[1], fuel, bullet, hp, slot1, slot2, slot3, slot4, pow));
 				}
 			}
 		}
@@ -59,18 +56,10 @@ public static class ShipData
 
 	public static void Show()
 	{
-		Ship[] array = ShipData.ships;
-		for (int i = 0; i < array.Length; i++)
+		for (int i = 0; i < ShipData.ships.Length; i++)
 		{
-			Ship ship = array[i];
-			Console.WriteLine("{0}\t{1}\t{2}\t{3}\t{4}", new object[]
-			{
-				ship.Type.ToStrLong(),
-				ship.Name,
-				ship.Fuel,
-				ship.Bullet,
-				ship.HP
-			});
+			Ship ship = ShipData.ships[i];
+			Console.WriteLine("{0}\t{1}\t{2}\t{3}\t{4}", ship.Type.ToStrLong(), ship.Name, ship.Fuel, ship.Bullet, ship.HP);
 		}
 	}
 
@@ -85,7 +74,7 @@ public static class ShipData
 		select p;
 		// First throws if the table has no ship of this type, as it does for a type with no data
 		// rows.
-		return source.First<Ship>();
+		return source.First();
 	}
 
 	public static Ship Maximize(ShipType shiptype)
@@ -95,7 +84,7 @@ public static class ShipData
 		let x = p.Fuel + p.Bullet
 		orderby x descending
 		select p;
-		return source.First<Ship>();
+		return source.First();
 	}
 }
 
@@ -198,10 +187,9 @@ public class FleetProfile
 		StringBuilder stringBuilder = new StringBuilder();
 		stringBuilder.Append(this.Name).Append("\n");
 		stringBuilder.Append(this.LittleProb).Append("-").Append(this.MiddleProb).Append("-").Append(this.HeavyProb).Append("\n");
-		Ship[] ships = this.Ships;
-		for (int i = 0; i < ships.Length; i++)
+		for (int i = 0; i < this.Ships.Length; i++)
 		{
-			Ship ship = ships[i];
+			Ship ship = this.Ships[i];
 			stringBuilder.Append(ship.Type.ToStrLong()).Append("\t").Append(ship.Name).Append("\n");
 		}
 		stringBuilder.Append(this.FuelDiv).Append("-").Append(this.BulletDiv).Append("\n");
@@ -222,41 +210,41 @@ public class FleetProfile
 		{
 			throw new ArgumentOutOfRangeException();
 		}
-		int num;
-		int num2;
+		int firstShip;
+		int lastShip;
 		if (shipidx == -1)
 		{
-			num = 0;
-			num2 = this.Ships.Length - 1;
+			firstShip = 0;
+			lastShip = this.Ships.Length - 1;
 		}
 		else
 		{
-			num = shipidx;
-			num2 = shipidx;
+			firstShip = shipidx;
+			lastShip = shipidx;
 		}
-		int num3;
-		int num4;
+		int firstSlot;
+		int lastSlot;
 		if (slotidx == -1)
 		{
-			num3 = 0;
-			num4 = this.Equip.GetLength(1) - 1;
+			firstSlot = 0;
+			lastSlot = this.Equip.GetLength(1) - 1;
 		}
 		else
 		{
-			num3 = slotidx;
-			num4 = slotidx;
+			firstSlot = slotidx;
+			lastSlot = slotidx;
 		}
-		int num5 = 0;
-		for (int i = num; i <= num2; i++)
+		int value = 0;
+		for (int i = firstShip; i <= lastShip; i++)
 		{
-			for (int j = num3; j <= num4; j++)
+			for (int j = firstSlot; j <= lastSlot; j++)
 			{
 				// Each slot adds anti-air times the square root of the slot count, cut to an integer
 				// per slot; for example a slot of 18 with anti-air 10 adds 42.
-				num5 += (int)(this.Equip[i, j].AntiAir * Math.Sqrt((double)this.Ships[i].Slot[j]));
+				value += (int)(this.Equip[i, j].AntiAir * Math.Sqrt(this.Ships[i].Slot[j]));
 			}
 		}
-		return num5;
+		return value;
 	}
 }
 
