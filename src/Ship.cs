@@ -118,10 +118,8 @@ public class Ship {
 		if (division < 0) {
 			throw new ArgumentException();
 		}
-		// This uses integer division before the conversion to double, so the fraction is dropped;
-		// for example, Fuel 25 and division 3 give 75/10 = 7.
-		double getFuel = Fuel * division / 10;
-		return (int)getFuel;
+		// Integer division drops the fraction; for example, Fuel 25 and division 3 give 75/10 = 7.
+		return Fuel * division / 10;
 	}
 
 	/// <summary>
@@ -134,8 +132,7 @@ public class Ship {
 			throw new ArgumentException();
 		}
 		// Integer arithmetic here as well; for example, Bullet 25 and division 8 give 200/10 = 20.
-		double getBullet = Bullet * division / 10;
-		return (int)getBullet;
+		return Bullet * division / 10;
 	}
 
 	/// <summary>
@@ -160,7 +157,7 @@ public class Ship {
 		// 回復HP
 		int getHP = (int)(damage.Ratio() * HP);
 		// 消費鐵
-		double getFuel = getHP * Fuel / 5.0 * 0.3;
-		return (int)getFuel;
+		double getSteel = getHP * Fuel / 5.0 * 0.3;
+		return (int)getSteel;
 	}
 }
