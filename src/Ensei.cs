@@ -179,7 +179,6 @@ public class Ensei
                 index++;
             }
         }
-        var l = ShipTypeExt.GetValues();
         for (int i = 0; i < this.fleet.Length; i++)
         {
             // Each slot takes the currently selected ship of its type. This relies on
@@ -444,18 +443,18 @@ public static class MyMath
     {
         // Returns 0 when r > n. With r = 0 both loops are skipped and the result is 1.
         if (r > n) { return 0; }
-        long rstrn = 1, rstrn1 = 1;
+        long numerator = 1, denominator = 1;
         // The numerator n·(n−1)…(n−r+1) is built in a long. Large n can still overflow, and so can
         // the final cast to int.
         for (int i = n; i >= n - r + 1; i--)
         {
-            rstrn *= i;
+            numerator *= i;
         }
         for (int i = r; i >= 1; i--)
         {
-            rstrn1 *= i;
+            denominator *= i;
         }
-        return (int)(rstrn / rstrn1);
+        return (int)(numerator / denominator);
     }
 }
 
