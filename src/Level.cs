@@ -360,19 +360,19 @@ public class Level : Form
         int tmp = (int)lastClicked.Tag;
         // Range of the clicked group, clipped to the last map; with 19 maps the fifth button
         // covers indexes 16..18.
-        int i = tmp * 4, len = Math.Min(tmp * 4 + 3, cb_mapselect.Length - 1); //iがスタート地点，lenがゴール
+        int i = tmp * 4, last = Math.Min(tmp * 4 + 3, cb_mapselect.Length - 1); //iがスタート地点，lastがゴール
 
         int CheckedNum = 0;
-        for (int j = i; j <= len; j++)
+        for (int j = i; j <= last; j++)
             if (cb_mapselect[j].Checked) CheckedNum++;
 
         bool NextChecked;
         // When every map in the group is checked the click clears them all; otherwise it checks
         // them all.
-        if (CheckedNum == len - i + 1) NextChecked = false;
+        if (CheckedNum == last - i + 1) NextChecked = false;
         else NextChecked = true;
 
-        for (int j = i; j <= len; j++)
+        for (int j = i; j <= last; j++)
             if (NextChecked)
             {
                 cb_mapselect[j].Checked = true;
@@ -458,7 +458,7 @@ public class Level : Form
             int needExp = (int)this.tb_exp.Tag;
             double[] MapCount = new double[exp.Length];
             for (int i = 0; i < MapCount.Length; i++)
-                MapCount[i] = (double)needExp / (double)exp[i];
+                MapCount[i] = (double)needExp / exp[i];
 
             for (int i = 0; i < MapCount.Length; i++)
                 lvi.SubItems[i + 1].Text = MapCount[i].ToString("F1");
@@ -501,7 +501,7 @@ public class ListViewItemComparer : System.Collections.IComparer
     private ComparerMode[] _columnModes;
     #endregion
 
-    #region TreeViewItemCompareクラス｜コンストラクタ
+    #region ListViewItemComparerクラス｜コンストラクタ
     public ListViewItemComparer(int col, SortOrder ord, ComparerMode cmod)
     {
         _column = col;
@@ -560,7 +560,7 @@ public class ListViewItemComparer : System.Collections.IComparer
     }
     #endregion
 
-    #region TreeViewItemCompareクラス｜プロパティ
+    #region ListViewItemComparerクラス｜プロパティ
     //列番号
     public int Column
     {
