@@ -389,13 +389,13 @@ public class Converter : Form
 
         #region データ払い出し
 
-        // ShipData.Minimize gives the default ship for each current type, and shipview[i] belongs
+        // ShipData.Minimize gives the default ship for each current type, and defaultShips[i] belongs
         // to allshiptype[i].
         ShipType[] allshiptype = ShipTypeExt.GetValues();
-        Ship[] shipview = new Ship[allshiptype.Length];
-        for (int i = 0; i < shipview.Length; i++) shipview[i] = ShipData.Minimize(allshiptype[i]);
+        Ship[] defaultShips = new Ship[allshiptype.Length];
+        for (int i = 0; i < defaultShips.Length; i++) defaultShips[i] = ShipData.Minimize(allshiptype[i]);
         ShipType[] newSelectedShipType = new ShipType[allshiptype.Length];
-        string[] replace_selected_ships_name = new string[shipview.Length];
+        string[] replace_selected_ships_name = new string[defaultShips.Length];
 
         for (int i = 0; i < newSelectedShipType.Length; i++)
         {
@@ -413,7 +413,7 @@ public class Converter : Form
                 // Both branches store the same type, so the result always lists every current type
                 // in order; only the name differs.
                 newSelectedShipType[i] = allshiptype[i];
-                replace_selected_ships_name[i] = shipview[i].Name;
+                replace_selected_ships_name[i] = defaultShips[i].Name;
             }
         }
 
@@ -424,7 +424,7 @@ public class Converter : Form
             var dfp = from p in ShipData.Ships where p.Name == replace_selected_ships_name[i] select p;
             if (dfp.Count() == 0)
             {
-                replace_selected_ships_name[i] = shipview[i].Name;   // 対応表が見つからないならデフォルトを代入
+                replace_selected_ships_name[i] = defaultShips[i].Name;   // 対応表が見つからないならデフォルトを代入
             }
         }
 
@@ -436,12 +436,12 @@ public class Converter : Form
             for (int j = 0; j < ser.ProfileShipName[i].Length; j++)
             {
                 // Names here line up with ser.ProfileShipType[i][j]. An unknown name is replaced
-                // by the default ship of that type, and First throws if shipview holds no ship of
+                // by the default ship of that type, and First throws if defaultShips holds no ship of
                 // that type.
                 var fp = from p in ShipData.Ships where p.Name == ser.ProfileShipName[i][j] select p;
                 if (fp.Count() == 0)  // 対応表が見つからないならデフォルトを代入
                 {
-                    var fq = from q in shipview where q.Type == ser.ProfileShipType[i][j] select q;
+                    var fq = from q in defaultShips where q.Type == ser.ProfileShipType[i][j] select q;
                     ser.ProfileShipName[i][j] = fq.First().Name;
                 }
             }
